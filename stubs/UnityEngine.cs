@@ -44,7 +44,7 @@ namespace UnityEngine {
 		public bool down, up;
 		GameObject held;
 
-		public Scene(List<Scene> world) { this.world = world; world.Add(this); current = this; }
+		public Scene(List<Scene> world) { this.world = world; world.Add(this); }
 
 		public void Mouse(bool press, float x, float y) {
 			mousePosition = new Vector3(x, y, 0.0f);
@@ -80,7 +80,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Behaviours(to)) Call(b, message, args);
 		}
 
-		public static void Call(MonoBehaviour b, string method, params object[] args) {
+		static void Call(MonoBehaviour b, string method, params object[] args) {
 			b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
 		}
 	}

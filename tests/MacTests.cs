@@ -104,7 +104,7 @@ public class MacTests {
 		Assert.Equal(8, Host.count);
 	}
 
-	// Before the guest is in, on the wrong half, by the wrong player, on a piece, a sixth piece.
+	// Before the guest is in, on the wrong half, by the wrong player, on a placed piece, a sixth piece.
 	[Fact]
 	public void KurulumdaYanlisTiklar()
 	{
@@ -114,8 +114,10 @@ public class MacTests {
 		Assert.Equal(0, mac.Taslar(mac.host));
 		Oyna("wait 0.1", "down guest 1 -3", "wait 0.1", "down host 1 3", "wait 0.1");
 		Assert.Equal(0, mac.Taslar(mac.host));
+		Oyna("down host 1 -3", "wait 0.1", "down host 1 -3", "wait 0.1");
+		Assert.Equal(1, mac.Taslar(mac.host));
 		Mavi();
-		Oyna("down host 1 -6", "wait 0.1", "down host -4 -3", "wait 0.1");
+		Oyna("down host 1 -6", "wait 0.1");
 		Kirmizi();
 		Oyna("down guest 1 6", "wait 0.1");
 		Assert.Equal(10, mac.Taslar(mac.host));
@@ -198,12 +200,12 @@ public class MacTests {
 		Assert.True(Host.tamamla);
 	}
 
-	// The guest out of turn, and the host on a red piece.
+	// In blue's turn: the guest on a blue piece, and the host on a red piece.
 	[Fact]
 	public void SirasizAtis()
 	{
 		Basla();
-		Oyna("down guest -4 3", "wait 0.1", "up guest -4 3", "wait 0.1", "down host -4 3", "wait 0.1", "up host -4 3", "wait 0.1");
+		Oyna("down guest -4 -3", "wait 0.1", "up guest -4 -3", "wait 0.1", "down host -4 3", "wait 0.1", "up host -4 3", "wait 0.1");
 		Assert.False(Bayrak(mac.host).tuttu || Bayrak(mac.host).topfizik);
 	}
 
