@@ -11,10 +11,11 @@ public class ForceScriptYedek : Photon.MonoBehaviour {
 	public float guc = 10.0f;
 	private Vector3 ilkNokta;
 	private bool secili;
+	private OnClickInstantiate1 oyun;
 
 	void OnMouseDown()
 	{
-		OnClickInstantiate1 oyun = GameObject.Find("Oyun").GetComponent<OnClickInstantiate1>();
+		oyun = GameObject.Find("Oyun").GetComponent<OnClickInstantiate1>();
 		secili = oyun.count == 13 && oyun.tamamla == PhotonNetwork.isNonMasterClientInRoom && oyun.tamamla == (photonView.viewID > 1005);
 		if (secili) {
 			ilkNokta = Input.mousePosition;
@@ -28,7 +29,7 @@ public class ForceScriptYedek : Photon.MonoBehaviour {
 			secili = false;
 			Vector3 surukle = Input.mousePosition - ilkNokta;
 			GetComponent<Rigidbody>().AddForce(new Vector3(surukle.x, 0.0f, surukle.y) * guc);
-			GameObject.Find("Oyun").GetComponent<OnClickInstantiate1>().photonView.RPC("Tut", PhotonTargets.All, true, true);
+			oyun.photonView.RPC("Tut", PhotonTargets.All, true, true);
 		}
 	}
 }
