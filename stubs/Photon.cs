@@ -28,16 +28,16 @@ public class PhotonView : Component {
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters) {
 		int id = viewID;
-		Action<Scene> calistir = s => {
+		Action calistir = () => {
 			foreach (UnityEngine.MonoBehaviour b in Find(id).GetComponents<UnityEngine.MonoBehaviour>()) {
 				MethodInfo m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if (m != null && m.IsDefined(typeof(UnityEngine.RPC))) m.Invoke(b, parameters);
 			}
 		};
 		foreach (Scene s in PhotonNetwork.Room()) {
-			if (target == PhotonTargets.All && s == Scene.current) calistir(s);
+			if (target == PhotonTargets.All && s == Scene.current) calistir();
 			else if (target == PhotonTargets.MasterClient ? s == PhotonNetwork.Room().First() : s != Scene.current)
-				s.inbox.Add(() => calistir(s));
+				s.inbox.Add(calistir);
 		}
 	}
 }
