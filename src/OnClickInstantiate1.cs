@@ -295,7 +295,7 @@ public class OnClickInstantiate1 : Photon.MonoBehaviour {
     { 
         // Runs on the host, so the host owns every piece. y is forced to 0 to keep pieces on the
         // pitch plane.
-        GameObject gameObject1 = PhotonNetwork.Instantiate(this.Prefab1.name, new Vector3(nokta.x, 0.0f, nokta.z), Quaternion.identity, 0);
+        PhotonNetwork.Instantiate(this.Prefab1.name, new Vector3(nokta.x, 0.0f, nokta.z), Quaternion.identity, 0);
     }
 
     void sirada()
@@ -348,7 +348,7 @@ public class OnClickInstantiate1 : Photon.MonoBehaviour {
 	                // count 1..5 allows exactly five blue pieces.
 	                if (hit.collider.tag == "BlueFloor" && PhotonNetwork.playerList.Length == 2 && PhotonNetwork.isMasterClient == true && count < 6 && sira == false)
 	                {
-	                    GameObject gameObject = PhotonNetwork.Instantiate(this.Prefab2.name, new Vector3(hit.point.x, 0.0f, hit.point.z), Quaternion.identity, 0);
+	                    PhotonNetwork.Instantiate(this.Prefab2.name, new Vector3(hit.point.x, 0.0f, hit.point.z), Quaternion.identity, 0);
 	                    count++;
 
 
