@@ -25,7 +25,7 @@ public class OnClickInstantiate1 : Photon.MonoBehaviour {
 	public Vector3[] prePos;
 	public int sayi;
 	private bool artir;
-	private float timer222;
+	private float atisSuresi;
 
 
     void Start() 
@@ -168,11 +168,11 @@ public class OnClickInstantiate1 : Photon.MonoBehaviour {
 			}
 
 			// Inside FixedUpdate, deltaTime is the fixed step. Positions are not sampled until a
-			// second of physics has passed, and timer222 is reset only when the turn passes. After
+			// second of physics has passed, and atisSuresi is reset only when the turn passes. After
 			// that first second, each step is compared with the one before.
-			timer222 += Time.deltaTime;
+			atisSuresi += Time.deltaTime;
 
-			if (timer222 < 1.0f)
+			if (atisSuresi < 1.0f)
 				return;
 
 			for (int i = 0; i < 11; i++) 
@@ -186,7 +186,7 @@ public class OnClickInstantiate1 : Photon.MonoBehaviour {
 			{
 				endTime = 30.0f;
 				tamamla = !tamamla;
-				timer222 = 0.0f;
+				atisSuresi = 0.0f;
 				forcescriptyedek.topfizik = false;
 				forcescriptyedek.tuttu = false;
 				// The other client gets topfizik/tuttu before the new turn owner and the clock.
