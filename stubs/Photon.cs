@@ -27,9 +27,8 @@ public class PhotonView : Component {
 	}
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters) {
-		int id = viewID;
 		Action calistir = () => {
-			foreach (UnityEngine.MonoBehaviour b in Find(id).GetComponents<UnityEngine.MonoBehaviour>()) {
+			foreach (UnityEngine.MonoBehaviour b in Find(viewID).GetComponents<UnityEngine.MonoBehaviour>()) {
 				MethodInfo m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if (m != null && m.IsDefined(typeof(UnityEngine.RPC))) m.Invoke(b, parameters);
 			}
